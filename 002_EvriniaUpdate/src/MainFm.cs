@@ -161,7 +161,7 @@ namespace Evrinia.Update
                 return false;
             try
             {
-                string root = Path.GetFullPath(baseFolder).TrimEnd('\\') + '\\';
+                string root = Path.GetFullPath(baseFolder).TrimEnd('\\', Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
                 string full = Path.GetFullPath(baseFolder + '\\' + relativeName);
                 return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
             }
