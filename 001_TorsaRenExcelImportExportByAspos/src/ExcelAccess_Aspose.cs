@@ -51,10 +51,28 @@ namespace TorsaRen.ExcelImportExport.ByAspose
         /// <returns></returns>
         public KeyText<DataTable> TryLoadExcelData(string xlsFileName, string sheetName)
         {
+            Workbook workbook;
             try
             {
-                Workbook workbook = new Workbook(xlsFileName);
+                workbook = new Workbook(xlsFileName);
+            }
+            catch (Exception ex)
+            {
+                return new KeyText<DataTable>(null, ex.Message);
+            }
+            return TryLoadExcelData(workbook, sheetName);
+        }
 
+        /// <summary>
+        /// 读取已打开的Excel工作簿数据
+        /// </summary>
+        /// <param name="workbook"></param>
+        /// <param name="sheetName"></param>
+        /// <returns></returns>
+        public KeyText<DataTable> TryLoadExcelData(Workbook workbook, string sheetName)
+        {
+            try
+            {
                 // An empty sheet name reads the first sheet; a name with no matching sheet makes
                 // the indexer return null and the catch reports the error.
                 Cells cells = string.IsNullOrEmpty(sheetName) ? workbook.Worksheets[0].Cells : workbook.Worksheets[sheetName].Cells;
@@ -81,6 +99,23 @@ namespace TorsaRen.ExcelImportExport.ByAspose
         /// <returns></returns>
         public KeyText<IList<IList>> ImportData(string fileName, IExcelColumnMng excelColumnMng, IList<Type> temples)
         {
+            return ImportData(delegate(string sheetName) { return this.TryLoadExcelData(fileName, sheetName); }, excelColumnMng, temples);
+        }
+
+        /// <summary>
+        /// 导入已打开的Excel工作簿中所有模型数据
+        /// </summary>
+        /// <param name="workbook"></param>
+        /// <param name="excelColumnMng"></param>
+        /// <param name="temples"></param>
+        /// <returns></returns>
+        public KeyText<IList<IList>> ImportData(Workbook workbook, IExcelColumnMng excelColumnMng, IList<Type> temples)
+        {
+            return ImportData(delegate(string sheetName) { return this.TryLoadExcelData(workbook, sheetName); }, excelColumnMng, temples);
+        }
+
+        private KeyText<IList<IList>> ImportData(Converter<string, KeyText<DataTable>> loadSheet, IExcelColumnMng excelColumnMng, IList<Type> temples)
+        {
             List<IList> lists = new List<IList>();
 
             string errMsgAll = "";
@@ -98,7 +133,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
 
                 sheetName = excelSheetAttribute == null ? temple.Name : excelSheetAttribute.Name;
 
-                readTableRes = this.TryLoadExcelData(fileName, sheetName);
+                readTableRes = loadSheet(sheetName);
                 // A sheet that cannot be read is skipped without adding a list or a message, so
                 // the result may have fewer lists than the types passed in, and the indexes need
                 // not line up.

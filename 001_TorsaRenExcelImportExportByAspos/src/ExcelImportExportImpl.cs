@@ -174,9 +174,9 @@ namespace TorsaRen.ExcelImportExport.ByAspose
                 if (worksheet.Name == sheetName)
                 {
                     var exl = new ExcelAccess_Aspose();
-                    // The sheet data is loaded by file name through a separate access class; the
-                    // workbook opened above is used only to list sheet names.
-                    var ki = exl.TryLoadExcelData(fileName, sheetName);
+                    // The sheet data is loaded from the workbook opened above, from a file or a
+                    // stream alike.
+                    var ki = exl.TryLoadExcelData(workbook, sheetName);
                     // A null table means loading failed, and its text is passed on as the error
                     // message.
                     if (ki.Key == null) return new KeyText<IList<T>>(null, ki.Text);
@@ -190,7 +190,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
                 // Without a sheet named after the type, the first sheet is read instead; a
                 // workbook with no sheets fails when it is indexed here.
                 var exl = new ExcelAccess_Aspose();
-                var ki = exl.TryLoadExcelData(fileName, workbook.Worksheets[0].Name);
+                var ki = exl.TryLoadExcelData(workbook, workbook.Worksheets[0].Name);
                 if (ki.Key == null) return new KeyText<IList<T>>(null, ki.Text);
                 var list = ExcelDataMap.ImportData_Sheet(ki.Key, typeof (T), ExcelColumnMng, ref message);
                 return new KeyText<IList<T>>(list as IList<T>, message);
@@ -381,7 +381,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
                 sheetData.Data=new List<T>();
                 sheetData.SheetName = worksheet.Name;
                 ExcelAccess_Aspose exl = new ExcelAccess_Aspose();
-                KeyText<DataTable> DataCheck = exl.TryLoadExcelData(fileName, worksheet.Name);
+                KeyText<DataTable> DataCheck = exl.TryLoadExcelData(workbook, worksheet.Name);
                 // A sheet is skipped when it fails to load, or when its first column is named
                 // "f1"; that is the name given to a column with no real header, so sheets without
                 // a header row are left out.
@@ -536,8 +536,8 @@ namespace TorsaRen.ExcelImportExport.ByAspose
             {
                 return new KeyText<IList<IList>>(null, ex.Message);
             }
-            // The data is read by file name with the type list.
-            return new ExcelAccess_Aspose().ImportData(fileName, ExcelColumnMng, temples);
+            // The data is read from the workbook opened above with the type list.
+            return new ExcelAccess_Aspose().ImportData(workbook, ExcelColumnMng, temples);
         }
 
         #endregion

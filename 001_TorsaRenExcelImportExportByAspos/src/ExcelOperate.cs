@@ -55,7 +55,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
             int Colnum = WorkSheet.Cells.Columns.Count;
             // The width comes from the number of column entries the sheet already holds, so
             // columns that were never touched are not styled.
-            Aspose.Cells.Range rg1 = WorkSheet.Cells.CreateRange(0, 0, 0, Colnum);
+            Aspose.Cells.Range rg1 = WorkSheet.Cells.CreateRange(0, 0, 1, Colnum);
             Style _style = new Style();
             _style.Borders[BorderType.LeftBorder].LineStyle = CellBorderType.Thin;
             _style.Borders[BorderType.TopBorder].LineStyle = CellBorderType.Thin;
@@ -140,7 +140,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
         /// <param name="EndY">填写区域的右下角起始Y轴坐标</param>
         public static void LockRange(Worksheet WorkSheet, int StartX, int StartY, int EndX, int EndY)
         {
-            Aspose.Cells.Range range = WorkSheet.Cells.CreateRange(StartX, StartY, EndX, EndY);
+            Aspose.Cells.Range range = WorkSheet.Cells.CreateRange(StartX, StartY, EndX - StartX + 1, EndY - StartY + 1);
             // The style of the top-left cell is the base, but with only Locked flagged, the other
             // cells keep their own formatting.
             Style _Style = WorkSheet.Cells[StartX, StartY].GetStyle();

@@ -166,7 +166,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
         public void LockRange(int StartX, int StartY, int EndX, int EndY)
         {
             Range headerRange;
-            headerRange = WorkSheet.Cells.CreateRange(StartX, StartY, EndX, EndY);
+            headerRange = WorkSheet.Cells.CreateRange(StartX, StartY, EndX - StartX + 1, EndY - StartY + 1);
             Style cellStyle;
             cellStyle = WorkSheet.Cells[StartX, StartY].GetStyle();
             cellStyle.IsLocked = true;

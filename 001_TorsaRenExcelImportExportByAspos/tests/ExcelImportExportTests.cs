@@ -179,6 +179,26 @@ namespace TorsaRen.ExcelImportExport.Tests
         }
 
         [Fact]
+        public void StreamImportsReadWhatFileImportsRead()
+        {
+            IList<IList> lists = new List<IList> { Orders(), Customers() };
+            List<Type> types = new List<Type> { typeof(Order), typeof(Customer) };
+            List<SheetData<Order>> sheets = new List<SheetData<Order>> { new SheetData<Order> { SheetName = "一月", Data = Orders() } };
+            excel.ExportPlane(File("plane.xlsx"), Orders());
+            excel.ExportMultilayer(File("multi.xlsx"), sheets);
+            excel.ExportHeterogeneity(File("mixed.xlsx"), lists);
+
+            AssertSame(excel.ImportPlane<Order>(File("plane.xlsx")).Key, excel.ImportPlane<Order>(excel.ExportPlane(Orders())).Key);
+            AssertSame(excel.ImportMultilayer<Order>(File("multi.xlsx")).Key.Single().Data,
+                excel.ImportMultilayer<Order>(excel.ExportMultilayer(sheets)).Key.Single().Data);
+            IList<IList> fromStream = excel.ImportHeterogeneity(excel.ExportHeterogeneity(lists), types).Key;
+            IList<IList> fromFile = excel.ImportHeterogeneity(File("mixed.xlsx"), types).Key;
+            AssertSame(excel.FindTList<Order>(fromFile), excel.FindTList<Order>(fromStream));
+            AssertSame(excel.FindTList<Customer>(fromFile), excel.FindTList<Customer>(fromStream));
+            Assert.NotEmpty(excel.FindTList<Customer>(fromStream));
+        }
+
+        [Fact]
         public void ACellThatCannotBeConvertedIsNamedInTheMessage()
         {
             string[,] data = { { "客户", "积分" }, { "王五", "很多" }, { "赵六", "3" } };
@@ -251,6 +271,7 @@ namespace TorsaRen.ExcelImportExport.Tests
             Worksheet worksheet = workbook.Worksheets[0];
             ExcelOperate.SetStyle(worksheet);
             ExcelOperate.LockRow(worksheet, 1);
+            ExcelOperate.LockRange(worksheet, 2, 0, 2, 1);
             ExcelOperate.SetColumnInt32(worksheet, 1, 1, 100);
             ExcelOperate.SetColumnFloat(worksheet, 2);
             ExcelOperate.SetColumnDate(worksheet, 0);
@@ -264,8 +285,12 @@ namespace TorsaRen.ExcelImportExport.Tests
                 Assert.False(sheet.ShowGridLines);
                 Assert.Equal(XLBorderStyleValues.Thin, sheet.Cell(3, 1).Style.Border.LeftBorder);
                 Assert.Equal(XLBorderStyleValues.Thin, sheet.Cell(3, 256).Style.Border.BottomBorder);
-                Assert.False(sheet.Cell(3, 2).Style.Protection.Locked);
                 Assert.True(sheet.Cell(2, 2).Style.Protection.Locked);
+                Assert.Equal(XLBorderStyleValues.Thin, sheet.Cell(1, 1).Style.Border.TopBorder);
+                Assert.Equal(XLAlignmentVerticalValues.Center, sheet.Cell(1, 2).Style.Alignment.Vertical);
+                Assert.True(sheet.Cell(3, 1).Style.Protection.Locked);
+                Assert.True(sheet.Cell(3, 2).Style.Protection.Locked);
+                Assert.False(sheet.Cell(3, 3).Style.Protection.Locked);
                 IXLDataValidation[] validations = sheet.DataValidations.ToArray();
                 Assert.Equal(new[] { XLAllowedValues.WholeNumber, XLAllowedValues.Decimal, XLAllowedValues.Date },
                     validations.Select(v => v.AllowedValues));
@@ -279,8 +304,9 @@ namespace TorsaRen.ExcelImportExport.Tests
         {
             Workbook workbook = new Workbook();
             Worksheet worksheet = workbook.Worksheets[0];
-            ExcelOperateImpl operate = new ExcelOperateImpl(worksheet, 3, 2);
-            operate.LockColumn(1);
+            ExcelOperateImpl operate = new ExcelOperateImpl(worksheet, 3, 3);
+            operate.LockColumn(2);
+            operate.LockRange(1, 0, 2, 1);
             operate.SetColumnInt32(0, 0, 9);
             operate.ProtectWork(workbook);
 
@@ -288,11 +314,14 @@ namespace TorsaRen.ExcelImportExport.Tests
             {
                 IXLWorksheet sheet = book.Worksheet(1);
                 Assert.True(book.LockStructure);
-                Assert.Equal(XLBorderStyleValues.Thin, sheet.Cell(1, 2).Style.Border.TopBorder);
+                Assert.Equal(XLBorderStyleValues.Thin, sheet.Cell(1, 3).Style.Border.TopBorder);
                 Assert.Equal(XLAlignmentVerticalValues.Center, sheet.Cell(1, 1).Style.Alignment.Vertical);
                 Assert.True(sheet.Cell(1, 1).Style.Protection.Locked);
+                Assert.True(sheet.Cell(2, 1).Style.Protection.Locked);
+                Assert.True(sheet.Cell(3, 2).Style.Protection.Locked);
                 Assert.False(sheet.Cell(4, 1).Style.Protection.Locked);
-                Assert.True(sheet.Cell(4, 2).Style.Protection.Locked);
+                Assert.False(sheet.Cell(4, 2).Style.Protection.Locked);
+                Assert.True(sheet.Cell(4, 3).Style.Protection.Locked);
                 Assert.Equal(XLBorderStyleValues.None, sheet.Cell(5, 1).Style.Border.TopBorder);
                 Assert.True(sheet.Cell(5, 1).Style.Protection.Locked);
                 Assert.Equal("A1:A4", sheet.DataValidations.Single().Ranges.Single().RangeAddress.ToString());
