@@ -70,6 +70,8 @@ namespace Evrinia.Update
 
         private void MainFm_Shown(object sender, EventArgs e)
         {
+            if (Config == null)
+                return;
             //清单文件检查
             #region begin: download manifest file
             WebClient webClient = new WebClient();
