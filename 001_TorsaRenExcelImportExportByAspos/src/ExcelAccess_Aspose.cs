@@ -134,9 +134,9 @@ namespace TorsaRen.ExcelImportExport.ByAspose
                 sheetName = excelSheetAttribute == null ? temple.Name : excelSheetAttribute.Name;
 
                 readTableRes = loadSheet(sheetName);
-                // A sheet that cannot be read is skipped without adding a list or a message, so
-                // the result may have fewer lists than the types passed in, and the indexes need
-                // not line up.
+                // A sheet that cannot be read adds no list but its error to the message, so the
+                // result may have fewer lists than the types passed in, and the indexes need not
+                // line up.
                 if (readTableRes.Key != null)
                 {
                     // Mapping errors from every sheet build up in errMsgAll and come back together
@@ -145,6 +145,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
 
                     lists.Add(tempLists);
                 }
+                else errMsgAll += string.Format("Sheet[{0}]无法读取：{1}；", sheetName, readTableRes.Text);
 
             }// foreach (Type temple in temples)
             return new KeyText<IList<IList>>(lists, errMsgAll);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Aspose.Cells;
 
 namespace TorsaRen.ExcelImportExport.ByAspose
@@ -179,9 +180,9 @@ namespace TorsaRen.ExcelImportExport.ByAspose
             Validation validation = WorkSheet.Validations[WorkSheet.Validations.Add()];
             validation.Type = ValidationType.WholeNumber;
             validation.Operator = OperatorType.Between;
-            // The limits are written as quoted text formulas.
-            validation.Formula1 = "'" + MinNum + "'";
-            validation.Formula2 = "'" + MaxNum + "'";
+            // The limits are written as number formulas.
+            validation.Formula1 = MinNum.ToString(CultureInfo.InvariantCulture);
+            validation.Formula2 = MaxNum.ToString(CultureInfo.InvariantCulture);
             validation.ErrorTitle = "系统提示";
             validation.ErrorMessage = "请输入整型";
             CellArea cellArea = new CellArea();
@@ -203,9 +204,10 @@ namespace TorsaRen.ExcelImportExport.ByAspose
         {
             Validation validation = WorkSheet.Validations[WorkSheet.Validations.Add()];
             validation.Type = ValidationType.Decimal;
-            // Between is set without limits here, so the range is left to how the application
-            // treats the empty formulas.
+            // Between takes the whole range of Single, so any decimal in it is accepted.
             validation.Operator = OperatorType.Between;
+            validation.Formula1 = float.MinValue.ToString(CultureInfo.InvariantCulture);
+            validation.Formula2 = float.MaxValue.ToString(CultureInfo.InvariantCulture);
             validation.ErrorTitle = "系统提示";
             validation.ErrorMessage = "请输入浮点型";
             CellArea cellArea = new CellArea();

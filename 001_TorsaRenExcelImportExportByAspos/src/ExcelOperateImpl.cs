@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Aspose.Cells;
 
 namespace TorsaRen.ExcelImportExport.ByAspose
@@ -204,8 +205,8 @@ namespace TorsaRen.ExcelImportExport.ByAspose
             Validation validation1 = validations1[num1];
             validation1.Type = ValidationType.WholeNumber;
             validation1.Operator = OperatorType.Between;
-            validation1.Formula1 = "'" + MinNum + "'";
-            validation1.Formula2 = "'" + MaxNum + "'";
+            validation1.Formula1 = MinNum.ToString(CultureInfo.InvariantCulture);
+            validation1.Formula2 = MaxNum.ToString(CultureInfo.InvariantCulture);
             validation1.ErrorTitle = "系统提示";
             validation1.ErrorMessage = "请输入整型";
             Column objColumn = WorkSheet.Cells.Columns[ColumnIndex];
@@ -233,6 +234,8 @@ namespace TorsaRen.ExcelImportExport.ByAspose
             Validation validation1 = validations1[num1];
             validation1.Type = ValidationType.Decimal;
             validation1.Operator = OperatorType.Between;
+            validation1.Formula1 = float.MinValue.ToString(CultureInfo.InvariantCulture);
+            validation1.Formula2 = float.MaxValue.ToString(CultureInfo.InvariantCulture);
             validation1.ErrorTitle = "系统提示";
             validation1.ErrorMessage = "请输入浮点型";
             Column objColumn = WorkSheet.Cells.Columns[ColumnIndex];

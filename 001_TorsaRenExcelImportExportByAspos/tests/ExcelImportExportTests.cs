@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Aspose.Cells;
@@ -176,6 +177,11 @@ namespace TorsaRen.ExcelImportExport.Tests
             AssertSame(Orders(), excel.FindTList<Order>(imported.Key));
             AssertSame(Customers(), excel.FindTList<Customer>(imported.Key));
             Assert.Null(excel.FindTList<OtherOrder>(imported.Key));
+
+            excel.ExportPlane(File("plane.xlsx"), Orders());
+            KeyText<IList<IList>> missingSheet = excel.ImportHeterogeneity(File("plane.xlsx"), new List<Type> { typeof(Order), typeof(Customer) });
+            AssertSame(Orders(), excel.FindTList<Order>(missingSheet.Key));
+            Assert.StartsWith("Sheet[Customer]无法读取：", missingSheet.Text);
         }
 
         [Fact]
@@ -296,6 +302,8 @@ namespace TorsaRen.ExcelImportExport.Tests
                     validations.Select(v => v.AllowedValues));
                 Assert.Equal("B1:B2", validations[0].Ranges.Single().RangeAddress.ToString());
                 Assert.Equal("请输入整型", validations[0].ErrorMessage);
+                Assert.Equal(new[] { "1", "100" }, new[] { validations[0].MinValue, validations[0].MaxValue });
+                Assert.Equal(float.MaxValue, float.Parse(validations[1].MaxValue, CultureInfo.InvariantCulture));
             }
         }
 
@@ -308,6 +316,7 @@ namespace TorsaRen.ExcelImportExport.Tests
             operate.LockColumn(2);
             operate.LockRange(1, 0, 2, 1);
             operate.SetColumnInt32(0, 0, 9);
+            operate.SetColumnFloat(1);
             operate.ProtectWork(workbook);
 
             using (XLWorkbook book = new XLWorkbook(workbook.SaveToStream()))
@@ -324,7 +333,10 @@ namespace TorsaRen.ExcelImportExport.Tests
                 Assert.True(sheet.Cell(4, 3).Style.Protection.Locked);
                 Assert.Equal(XLBorderStyleValues.None, sheet.Cell(5, 1).Style.Border.TopBorder);
                 Assert.True(sheet.Cell(5, 1).Style.Protection.Locked);
-                Assert.Equal("A1:A4", sheet.DataValidations.Single().Ranges.Single().RangeAddress.ToString());
+                IXLDataValidation[] validations = sheet.DataValidations.ToArray();
+                Assert.Equal("A1:A4", validations[0].Ranges.Single().RangeAddress.ToString());
+                Assert.Equal(new[] { "0", "9" }, new[] { validations[0].MinValue, validations[0].MaxValue });
+                Assert.Equal(float.MinValue, float.Parse(validations[1].MinValue, CultureInfo.InvariantCulture));
             }
         }
     }
