@@ -88,6 +88,10 @@ namespace Evrinia.Update
                 Application.Exit();
                 return;
             }
+            finally
+            {
+                webClient.Dispose();
+            }
             Application.DoEvents();
             #endregion
 
@@ -297,6 +301,7 @@ namespace Evrinia.Update
                     }
                     catch (Exception exp)
                     {
+                        string rollbackError = null;
                         for (int j = i - 1; j >= 0; j--)
                         {
                             EnFileDepict_View rbfi = showList[j];
@@ -306,11 +311,12 @@ namespace Evrinia.Update
                             {
                                 File.Copy(bakPath, tPath, true);
                             }
-                            catch
+                            catch (Exception rbExp)
                             {
+                                rollbackError += " " + rbfi.FullName + ": " + rbExp.Message;
                             }
                         }
-                        MessageBox.Show("覆盖文件失败，操作已回滚，错误信息: " + exp.Message, "文件操作", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show("覆盖文件失败，" + (rollbackError == null ? "操作已回滚" : "回滚失败:" + rollbackError) + "，错误信息: " + exp.Message, "文件操作", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
                     }
                 }
@@ -343,6 +349,7 @@ namespace Evrinia.Update
                 ManifestFileGrid.Refresh();
                 Application.DoEvents();
             }
+            webClient.Dispose();
         }
 
         /// <summary>
