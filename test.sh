@@ -5,11 +5,11 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 packages="${NUGET_PACKAGES:-$HOME/.nuget/packages}"
 
-# 002_EvriniaUpdate: net48, tests run by the xunit console runner under Mono
-dotnet build 002_EvriniaUpdate/tests/EvriniaUpdate.Tests.csproj
+# Evrinia.Update: net48, tests run by the xunit console runner under Mono
+dotnet build Evrinia.Update/tests/EvriniaUpdate.Tests.csproj
 mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \
-    002_EvriniaUpdate/tests/bin/Debug/net48/EvriniaUpdate.Tests.dll
+    Evrinia.Update/tests/bin/Debug/net48/EvriniaUpdate.Tests.dll
 
-# 001_TorsaRenExcelImportExportByAspos: netstandard2.0 library on the Aspose.Cells stand-in, net10.0 tests
-dotnet build 001_TorsaRenExcelImportExportByAspos/example/Example.csproj
-dotnet test 001_TorsaRenExcelImportExportByAspos/tests/TorsaRenExcelImportExportByAspos.Tests.csproj
+# TorsaRen.ExcelImportExport.ByAspose: netstandard2.0 library on the Aspose.Cells stand-in, net10.0 tests
+dotnet build TorsaRen.ExcelImportExport.ByAspose/example/Example.csproj
+dotnet test TorsaRen.ExcelImportExport.ByAspose/tests/TorsaRen.ExcelImportExport.ByAspose.Tests.csproj
