@@ -6,7 +6,6 @@ using System.IO;
 using Aspose.Cells;
 using TorsaRen.Extend;
 using TorsaRen.Excel;
-using TorsaRen.Framework;
 
 namespace TorsaRen.ExcelImportExport.ByAspose
 {
@@ -448,7 +447,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
             // The default sheet of a new Workbook is removed so that only the template sheets
             // remain.
             workbook.Worksheets.Clear();//【注意】要先清除sheet
-            HashSet20<string> sheetNames = new HashSet20<string>();
+            HashSet<string> sheetNames = new HashSet<string>();
             foreach (Type current in temples)
             {
                 //[2] 获取Sheet名称，重复校验
@@ -582,7 +581,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
             // The default sheet is cleared so that sheet order matches the order of the lists
             // passed in.
             workbook.Worksheets.Clear();//【注意】要先清除sheet
-            HashSet20<string> sheetNames = new HashSet20<string>();
+            HashSet<string> sheetNames = new HashSet<string>();
             foreach (IList Obj in Arrobj)
             {
                 Type objItemT = null;//IList<T>的泛型T
