@@ -55,7 +55,7 @@ namespace Evrinia.Update
         /// <summary>
         /// 功能：生成本地文件的描述：文件名、大小、内容MD5和文件版本
         /// </summary>
-        public static EnFileDepict BuileFileDepict(FileInfo fi)
+        public static EnFileDepict BuildFileDepict(FileInfo fi)
         {
             EnFileDepict depict = new EnFileDepict();
             depict.FullName = fi.Name;

@@ -129,7 +129,7 @@ namespace Evrinia.Update
                 }
                 else
                 {
-                    EnFileDepict fi_Depict = CommDefine.BuileFileDepict(fi);
+                    EnFileDepict fi_Depict = CommDefine.BuildFileDepict(fi);
                     if (manifestItem.MD5Str != fi_Depict.MD5Str
                         || manifestItem.FileVersion != fi_Depict.FileVersion)
                     {
@@ -252,14 +252,14 @@ namespace Evrinia.Update
 
                     if (File.Exists(fullPath))
                     {
-                        string saveTofill = localRoot + '\\' + "UpdateClientBak" + '\\' + fi.FullName;
-                        FileInfo savefi = new FileInfo(saveTofill);
+                        string saveToFile = localRoot + '\\' + "UpdateClientBak" + '\\' + fi.FullName;
+                        FileInfo savefi = new FileInfo(saveToFile);
 
                         try
                         {
                             if (!Directory.Exists(savefi.DirectoryName))
                                 Directory.CreateDirectory(savefi.DirectoryName);
-                            File.Copy(fullPath, saveTofill, true);
+                            File.Copy(fullPath, saveToFile, true);
                         }
                         catch (Exception exp)
                         {
@@ -361,7 +361,7 @@ namespace Evrinia.Update
             FileInfo fi = new FileInfo(fullPath);
             if (fi.Exists)
             {
-                EnFileDepict fi_Depict = CommDefine.BuileFileDepict(fi);
+                EnFileDepict fi_Depict = CommDefine.BuildFileDepict(fi);
                 if (item.Value.MD5Str == fi_Depict.MD5Str
                     && item.Value.FileVersion == fi_Depict.FileVersion)
                 {

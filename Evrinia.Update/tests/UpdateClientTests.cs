@@ -73,7 +73,7 @@ namespace Evrinia.Update.Tests
                 string served = item.IsExtensionRepair
                     ? Path.Combine(server, "ExtensionRepair", name + ".Data")
                     : Path.Combine(server, "UpdateTemplate", name);
-                EnFileDepict depict = CommDefine.BuileFileDepict(new FileInfo(served));
+                EnFileDepict depict = CommDefine.BuildFileDepict(new FileInfo(served));
                 Assert.Equal(item.MD5Str, depict.MD5Str);
                 Assert.Equal(item.Length, depict.Length);
                 Assert.Equal(item.FileVersion, depict.FileVersion);
@@ -82,9 +82,9 @@ namespace Evrinia.Update.Tests
 
             EnFileDepict first = manifest.Items[0];
             File.Copy(Path.Combine(server, "UpdateTemplate", first.FullName), "copy");
-            Assert.Equal(first.MD5Str, CommDefine.BuileFileDepict(new FileInfo("copy")).MD5Str);
+            Assert.Equal(first.MD5Str, CommDefine.BuildFileDepict(new FileInfo("copy")).MD5Str);
             File.AppendAllText("copy", "x");
-            Assert.NotEqual(first.MD5Str, CommDefine.BuileFileDepict(new FileInfo("copy")).MD5Str);
+            Assert.NotEqual(first.MD5Str, CommDefine.BuildFileDepict(new FileInfo("copy")).MD5Str);
         }
 
         [Fact]
