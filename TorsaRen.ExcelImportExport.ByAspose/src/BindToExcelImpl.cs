@@ -17,8 +17,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
         public KeyText<bool> DataSetToExcel(DataSet data, string excelFileName)
         {
             MemoryStream stream = null;
-            KeyText<bool> retList = this.DataSetToExcel(data, excelFileName, ref stream);
-            return retList;
+            return this.DataSetToExcel(data, excelFileName, ref stream);
         }
         public MemoryStream DataSetToExcel(DataSet data)
         {
@@ -89,8 +88,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
         public KeyText<bool> DataTableToExcel(DataTable data, string excelFileName)
         {
             MemoryStream stream = null;
-            KeyText<bool> ttres = this.DataTableToExcel(data, excelFileName, ref stream);
-            return ttres;
+            return this.DataTableToExcel(data, excelFileName, ref stream);
         }
         public MemoryStream DataTableToExcel(DataTable data)
         {
@@ -112,8 +110,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
         public KeyText<bool> ArrayToExcel(string[,] data, string sheetName, string excelFileName)
         {
             MemoryStream stream = null;
-            KeyText<bool> ttres = this.ArrayToExcel(data, sheetName, excelFileName, ref stream);
-            return ttres;
+            return this.ArrayToExcel(data, sheetName, excelFileName, ref stream);
         }
         public MemoryStream ArrayToExcel(string[,] data, string sheetName)
         {

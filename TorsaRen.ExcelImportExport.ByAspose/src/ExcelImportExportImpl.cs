@@ -211,8 +211,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
             // The stream is discarded because a non-empty file name makes the core method save to
             // disk.
             Stream mem = null;
-            KeyText<bool> res = ExportMultilayer<T>(fileName, ref mem, values);
-            return res;
+            return ExportMultilayer<T>(fileName, ref mem, values);
         }
 
         /// <summary>
@@ -369,7 +368,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
                 return new KeyText<IList<SheetData<T>>>(null, ex.Message);
             }
 
-            List<SheetData<T>> resultes = new List<SheetData<T>>();
+            List<SheetData<T>> results = new List<SheetData<T>>();
             // The column map is built once from T, because every sheet is read as the same type.
             IList<ExcelColumnAndPropertyMap> clmPropertyMapList = ExcelColumnMng.ListClmPropertyMap(typeof(T));
 
@@ -380,27 +379,27 @@ namespace TorsaRen.ExcelImportExport.ByAspose
                 sheetData.Data=new List<T>();
                 sheetData.SheetName = worksheet.Name;
                 ExcelAccess_Aspose exl = new ExcelAccess_Aspose();
-                KeyText<DataTable> DataCheck = exl.TryLoadExcelData(workbook, worksheet.Name);
+                KeyText<DataTable> sheetTable = exl.TryLoadExcelData(workbook, worksheet.Name);
                 // A sheet is skipped when it fails to load, or when its first column is named
                 // "f1"; that is the name given to a column with no real header, so sheets without
                 // a header row are left out.
-                if (DataCheck.Key == null || DataCheck.Key.Columns[0].ColumnName.ToLower() == "f1") continue;
-                for (int i = 0; i < DataCheck.Key.Rows.Count; i++)
+                if (sheetTable.Key == null || sheetTable.Key.Columns[0].ColumnName.ToLower() == "f1") continue;
+                for (int i = 0; i < sheetTable.Key.Rows.Count; i++)
                 {
                     // Each data row becomes a new T, which is why T must have a parameterless
                     // constructor.
                     T item = new T();
-                    ExcelDataMap.LoadPropertyValues(item, DataCheck.Key.Rows[i], clmPropertyMapList);
+                    ExcelDataMap.LoadPropertyValues(item, sheetTable.Key.Rows[i], clmPropertyMapList);
                     sheetData.Data.Add(item);
                 }
 
                 // Sheets with no data rows are still returned, with an empty list.
-                resultes.Add(sheetData);
+                results.Add(sheetData);
             }
 
             // Errors from skipped sheets are not reported; the result only lists the sheets that
             // loaded.
-            return (new KeyText<IList<SheetData<T>>>(resultes));
+            return new KeyText<IList<SheetData<T>>>(results);
         }
 
         #endregion
@@ -415,8 +414,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
         public KeyText<bool> CreateTempletHeterogeneity(string fileName, IList<Type> temples)
         {
             Stream stream = null;
-            KeyText<bool> res = CreateTempletHeterogeneity(fileName, ref stream, temples);
-            return res;
+            return CreateTempletHeterogeneity(fileName, ref stream, temples);
         }
 
         /// <summary>
@@ -459,7 +457,6 @@ namespace TorsaRen.ExcelImportExport.ByAspose
                 sheetNames.Add(sheetName);
                 //[3] 创建Sheet
                 Worksheet worksheet = workbook.Worksheets.Add(sheetName);
-                Cells cells = worksheet.Cells;
                 //[4] 获取导入导出的列属性与实体属性关系映射信息集合
                 IList<ExcelColumnAndPropertyMap> clmPropertyMapList = ExcelColumnMng.ListClmPropertyMap(current);
                 //[5] 根据列属性定义创建Excel工作簿某个Sheet的表格的表头，第一行
@@ -551,8 +548,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
         public KeyText<bool> ExportHeterogeneity(string fileName, IList<IList> values)
         {
             Stream stream = null;
-            KeyText<bool> res = ExportHeterogeneity(fileName, ref stream, values);
-            return res;
+            return ExportHeterogeneity(fileName, ref stream, values);
         }
 
         /// <summary>
@@ -572,9 +568,9 @@ namespace TorsaRen.ExcelImportExport.ByAspose
         /// </summary>
         /// <param name="fileName">Excel电子表格的名称</param>
         /// <param name="stream">文件流</param>
-        /// <param name="Arrobj">数据集合，必须是List 或IList<T>的类型</param>
+        /// <param name="values">数据集合，必须是List 或IList<T>的类型</param>
         /// <returns>数据信息</returns>
-        private KeyText<bool> ExportHeterogeneity(string fileName, ref Stream stream, IList<IList> Arrobj)
+        private KeyText<bool> ExportHeterogeneity(string fileName, ref Stream stream, IList<IList> values)
         {
             //[1] 创建Excel工作簿
             Workbook workbook = new Workbook();
@@ -582,13 +578,13 @@ namespace TorsaRen.ExcelImportExport.ByAspose
             // passed in.
             workbook.Worksheets.Clear();//【注意】要先清除sheet
             HashSet<string> sheetNames = new HashSet<string>();
-            foreach (IList Obj in Arrobj)
+            foreach (IList list in values)
             {
                 Type objItemT = null;//IList<T>的泛型T
                 // With rows present, the runtime type of the first item decides the sheet type;
                 // mixed item types are read as that first type.
-                if (Obj.Count > 0) objItemT = Obj[0].GetType();//适用于有数据的情况
-                else if (Obj.GetType().IsGenericType) objItemT = Obj.GetType().GetGenericArguments()[0];//适用于无数据，表头的情况
+                if (list.Count > 0) objItemT = list[0].GetType();//适用于有数据的情况
+                else if (list.GetType().IsGenericType) objItemT = list.GetType().GetGenericArguments()[0];//适用于无数据，表头的情况
                 // An empty list that is not generic has no known type and gets no sheet at all.
                 if (objItemT == null)
                 {
@@ -603,7 +599,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
                 SetExcelColumns(clmPropertyMapList, worksheet);
                 // Row 0 holds the titles, so data starts at row 1.
                 int i = 1;
-                foreach (var row in Obj)
+                foreach (var row in list)
                 {
                     int j = 0;
                     foreach (var clmPropertyMap in clmPropertyMapList)
