@@ -120,16 +120,16 @@ namespace TorsaRen.ExcelImportExport.ByAspose
         /// 功能：锁定某一列
         /// </summary>
         /// <param name="WorkSheet">excel的工作簿WorkSheet</param>
-        /// <param name="RowIndex">表格列标题索引编号</param>
-        public static void LockColumn(Worksheet WorkSheet, int RowIndex)
+        /// <param name="ColumnIndex">表格列标题索引编号</param>
+        public static void LockColumn(Worksheet WorkSheet, int ColumnIndex)
         {
             // The column's current style is reused so that applying it changes only the lock
             // state.
-            Style _Style = WorkSheet.Cells.Columns[RowIndex].Style;
+            Style _Style = WorkSheet.Cells.Columns[ColumnIndex].Style;
             _Style.IsLocked = true;
             StyleFlag styleFlag = new StyleFlag();
             styleFlag.Locked = true;
-            WorkSheet.Cells.Columns[RowIndex].ApplyStyle(_Style, styleFlag);
+            WorkSheet.Cells.Columns[ColumnIndex].ApplyStyle(_Style, styleFlag);
         }
         /// <summary>
         /// 功能：锁定某一区域

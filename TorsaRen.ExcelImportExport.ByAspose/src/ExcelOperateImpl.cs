@@ -37,7 +37,7 @@ namespace TorsaRen.ExcelImportExport.ByAspose
 
             int i;
             Style cellStyle;
-            StyleFlag flag1 = new StyleFlag();
+            StyleFlag styleFlag = new StyleFlag();
 
             //默认列均为锁定
             for (i = 0; i <= 255; i++)
@@ -47,8 +47,8 @@ namespace TorsaRen.ExcelImportExport.ByAspose
                 // before SetBodyStyle, which unlocks the body cells again.
                 cellStyle = WorkSheet.Cells.Columns[i].Style;
                 cellStyle.IsLocked = true;
-                flag1.Locked = true;
-                WorkSheet.Cells.Columns[i].ApplyStyle(cellStyle, flag1);
+                styleFlag.Locked = true;
+                WorkSheet.Cells.Columns[i].ApplyStyle(cellStyle, styleFlag);
 
             }
 
@@ -82,18 +82,18 @@ namespace TorsaRen.ExcelImportExport.ByAspose
             headerRange = WorkSheet.Cells.CreateRange(0, 0, 1, ColumnCount);
             // The style is read from cell (0,0) so its other properties are kept. The StyleFlag
             // limits what is written to borders, lock state and vertical alignment.
-            Style style1 = WorkSheet.Cells[0, 0].GetStyle();
-            style1.Borders[BorderType.TopBorder].LineStyle = CellBorderType.Thin;
-            style1.Borders[BorderType.BottomBorder].LineStyle = CellBorderType.Thin;
-            style1.Borders[BorderType.LeftBorder].LineStyle = CellBorderType.Thin;
-            style1.Borders[BorderType.RightBorder].LineStyle = CellBorderType.Thin;
-            style1.VerticalAlignment = TextAlignmentType.Center;
-            style1.IsLocked = true;
-            StyleFlag flag1 = new StyleFlag();
-            flag1.Borders = true;
-            flag1.Locked = true;
-            flag1.VerticalAlignment = true;
-            headerRange.ApplyStyle(style1, flag1);
+            Style style = WorkSheet.Cells[0, 0].GetStyle();
+            style.Borders[BorderType.TopBorder].LineStyle = CellBorderType.Thin;
+            style.Borders[BorderType.BottomBorder].LineStyle = CellBorderType.Thin;
+            style.Borders[BorderType.LeftBorder].LineStyle = CellBorderType.Thin;
+            style.Borders[BorderType.RightBorder].LineStyle = CellBorderType.Thin;
+            style.VerticalAlignment = TextAlignmentType.Center;
+            style.IsLocked = true;
+            StyleFlag styleFlag = new StyleFlag();
+            styleFlag.Borders = true;
+            styleFlag.Locked = true;
+            styleFlag.VerticalAlignment = true;
+            headerRange.ApplyStyle(style, styleFlag);
         }
 
 
@@ -108,19 +108,19 @@ namespace TorsaRen.ExcelImportExport.ByAspose
             // The body runs from row 1 for RowCount rows, directly under the header. For example,
             // RowCount = 10 and ColumnCount = 5 gives rows 1 to 10 and columns 0 to 4.
             dataRange = WorkSheet.Cells.CreateRange(1, 0, RowCount, ColumnCount);
-            Style style1 = WorkSheet.Cells[1, 0].GetStyle();
-            style1.Borders[BorderType.TopBorder].LineStyle = CellBorderType.Thin;
-            style1.Borders[BorderType.BottomBorder].LineStyle = CellBorderType.Thin;
-            style1.Borders[BorderType.LeftBorder].LineStyle = CellBorderType.Thin;
-            style1.Borders[BorderType.RightBorder].LineStyle = CellBorderType.Thin;
-            style1.IsLocked = false;
-            StyleFlag flag1 = new StyleFlag();
-            flag1.Borders = true;
+            Style style = WorkSheet.Cells[1, 0].GetStyle();
+            style.Borders[BorderType.TopBorder].LineStyle = CellBorderType.Thin;
+            style.Borders[BorderType.BottomBorder].LineStyle = CellBorderType.Thin;
+            style.Borders[BorderType.LeftBorder].LineStyle = CellBorderType.Thin;
+            style.Borders[BorderType.RightBorder].LineStyle = CellBorderType.Thin;
+            style.IsLocked = false;
+            StyleFlag styleFlag = new StyleFlag();
+            styleFlag.Borders = true;
             // The Locked flag must be true even though IsLocked is false. Without the flag the
             // unlocked state is not applied, and the body keeps the column lock set in the
             // constructor.
-            flag1.Locked = true;
-            dataRange.ApplyStyle(style1, flag1);
+            styleFlag.Locked = true;
+            dataRange.ApplyStyle(style, styleFlag);
         }
 
 
@@ -133,27 +133,27 @@ namespace TorsaRen.ExcelImportExport.ByAspose
             Style cellStyle;
             cellStyle = WorkSheet.Cells[RowIndex, 0].GetStyle();
             cellStyle.IsLocked = true;
-            StyleFlag flag1 = new StyleFlag();
-            flag1.Locked = true;
+            StyleFlag styleFlag = new StyleFlag();
+            styleFlag.Locked = true;
             // The lock is applied to the whole row, not only to the columns inside the template.
             // The style comes from the row's first cell, but only the Locked flag is copied.
-            WorkSheet.Cells.Rows[RowIndex].ApplyStyle(cellStyle, flag1);
+            WorkSheet.Cells.Rows[RowIndex].ApplyStyle(cellStyle, styleFlag);
         }
 
         /// <summary>
         /// 锁定列
         /// </summary>
-        /// <param name="RowIndex"></param>
-        public void LockColumn(int RowIndex)
+        /// <param name="ColumnIndex"></param>
+        public void LockColumn(int ColumnIndex)
         {
             Style cellStyle;
-            cellStyle = WorkSheet.Cells.Columns[RowIndex].Style;
+            cellStyle = WorkSheet.Cells.Columns[ColumnIndex].Style;
             cellStyle.IsLocked = true;
-            StyleFlag flag1 = new StyleFlag();
-            flag1.Locked = true;
+            StyleFlag styleFlag = new StyleFlag();
+            styleFlag.Locked = true;
             // Only the lock state is applied, so the column keeps its borders and other
             // formatting.
-            WorkSheet.Cells.Columns[RowIndex].ApplyStyle(cellStyle, flag1);
+            WorkSheet.Cells.Columns[ColumnIndex].ApplyStyle(cellStyle, styleFlag);
         }
 
 
@@ -166,16 +166,16 @@ namespace TorsaRen.ExcelImportExport.ByAspose
         /// <param name="EndY"></param>
         public void LockRange(int StartX, int StartY, int EndX, int EndY)
         {
-            Range headerRange;
-            headerRange = WorkSheet.Cells.CreateRange(StartX, StartY, EndX - StartX + 1, EndY - StartY + 1);
+            Range range;
+            range = WorkSheet.Cells.CreateRange(StartX, StartY, EndX - StartX + 1, EndY - StartY + 1);
             Style cellStyle;
             cellStyle = WorkSheet.Cells[StartX, StartY].GetStyle();
             cellStyle.IsLocked = true;
-            StyleFlag flag1 = new StyleFlag();
-            flag1.Locked = true;
+            StyleFlag styleFlag = new StyleFlag();
+            styleFlag.Locked = true;
             // Only the Locked flag is applied, so borders set by the header or body styling are
             // kept.
-            headerRange.ApplyStyle(cellStyle, flag1);
+            range.ApplyStyle(cellStyle, styleFlag);
         }
 
 
@@ -199,26 +199,26 @@ namespace TorsaRen.ExcelImportExport.ByAspose
         /// <param name="ColumnIndex"></param>
         public void SetColumnInt32(int ColumnIndex, int MinNum, int MaxNum)
         {
-            ValidationCollection validations1 = WorkSheet.Validations;
+            ValidationCollection validations = WorkSheet.Validations;
             // Add returns the index of the new validation, which is used to fetch it.
-            int num1 = validations1.Add();
-            Validation validation1 = validations1[num1];
-            validation1.Type = ValidationType.WholeNumber;
-            validation1.Operator = OperatorType.Between;
-            validation1.Formula1 = MinNum.ToString(CultureInfo.InvariantCulture);
-            validation1.Formula2 = MaxNum.ToString(CultureInfo.InvariantCulture);
-            validation1.ErrorTitle = "系统提示";
-            validation1.ErrorMessage = "请输入整型";
+            int index = validations.Add();
+            Validation validation = validations[index];
+            validation.Type = ValidationType.WholeNumber;
+            validation.Operator = OperatorType.Between;
+            validation.Formula1 = MinNum.ToString(CultureInfo.InvariantCulture);
+            validation.Formula2 = MaxNum.ToString(CultureInfo.InvariantCulture);
+            validation.ErrorTitle = "系统提示";
+            validation.ErrorMessage = "请输入整型";
             Column objColumn = WorkSheet.Cells.Columns[ColumnIndex];
-            CellArea area1;
+            CellArea area;
             // The area starts at row 0 and ends at row RowCount inclusive. It therefore covers the
             // header plus every body row; with RowCount = 10 that is rows 0 to 10.
-            area1.StartRow = 0;
-            area1.StartColumn = ColumnIndex;
-            area1.EndRow = RowCount;
-            area1.EndColumn = ColumnIndex;
+            area.StartRow = 0;
+            area.StartColumn = ColumnIndex;
+            area.EndRow = RowCount;
+            area.EndColumn = ColumnIndex;
             // A validation does nothing until at least one area is added to it.
-            validation1.AreaList.Add(area1);
+            validation.AreaList.Add(area);
 
         }
 
@@ -229,22 +229,22 @@ namespace TorsaRen.ExcelImportExport.ByAspose
         /// <param name="ColumnIndex"></param>
         public void SetColumnFloat(int ColumnIndex)
         {
-            ValidationCollection validations1 = WorkSheet.Validations;
-            int num1 = validations1.Add();
-            Validation validation1 = validations1[num1];
-            validation1.Type = ValidationType.Decimal;
-            validation1.Operator = OperatorType.Between;
-            validation1.Formula1 = float.MinValue.ToString(CultureInfo.InvariantCulture);
-            validation1.Formula2 = float.MaxValue.ToString(CultureInfo.InvariantCulture);
-            validation1.ErrorTitle = "系统提示";
-            validation1.ErrorMessage = "请输入浮点型";
+            ValidationCollection validations = WorkSheet.Validations;
+            int index = validations.Add();
+            Validation validation = validations[index];
+            validation.Type = ValidationType.Decimal;
+            validation.Operator = OperatorType.Between;
+            validation.Formula1 = float.MinValue.ToString(CultureInfo.InvariantCulture);
+            validation.Formula2 = float.MaxValue.ToString(CultureInfo.InvariantCulture);
+            validation.ErrorTitle = "系统提示";
+            validation.ErrorMessage = "请输入浮点型";
             Column objColumn = WorkSheet.Cells.Columns[ColumnIndex];
-            CellArea area1;
-            area1.StartRow = 0;
-            area1.StartColumn = ColumnIndex;
-            area1.EndRow = RowCount;
-            area1.EndColumn = ColumnIndex;
-            validation1.AreaList.Add(area1);
+            CellArea area;
+            area.StartRow = 0;
+            area.StartColumn = ColumnIndex;
+            area.EndRow = RowCount;
+            area.EndColumn = ColumnIndex;
+            validation.AreaList.Add(area);
 
         }
 
@@ -254,19 +254,19 @@ namespace TorsaRen.ExcelImportExport.ByAspose
         /// <param name="ColumnIndex"></param>
         public void SetColumnDate(int ColumnIndex)
         {
-            ValidationCollection validations1 = WorkSheet.Validations;
-            int num1 = validations1.Add();
-            Validation validation1 = validations1[num1];
-            validation1.Type = ValidationType.Date;
-            validation1.ErrorTitle = "系统提示";
-            validation1.ErrorMessage = "请输入日期格式";
+            ValidationCollection validations = WorkSheet.Validations;
+            int index = validations.Add();
+            Validation validation = validations[index];
+            validation.Type = ValidationType.Date;
+            validation.ErrorTitle = "系统提示";
+            validation.ErrorMessage = "请输入日期格式";
             Column objColumn = WorkSheet.Cells.Columns[ColumnIndex];
-            CellArea area1;
-            area1.StartRow = 0;
-            area1.StartColumn = ColumnIndex;
-            area1.EndRow = RowCount;
-            area1.EndColumn = ColumnIndex;
-            validation1.AreaList.Add(area1);
+            CellArea area;
+            area.StartRow = 0;
+            area.StartColumn = ColumnIndex;
+            area.EndRow = RowCount;
+            area.EndColumn = ColumnIndex;
+            validation.AreaList.Add(area);
         }
     }
 }
